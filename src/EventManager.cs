@@ -66,7 +66,7 @@ class EventManager
     /// The delegate is invoked directly, so an exception in one listener stops the rest of the
     /// chain.
     /// </summary>
-    public void excute(string str, object obj)
+    public void excute(string str, object obj = null)
     {
         if (this.callDic.ContainsKey(str))
         {
