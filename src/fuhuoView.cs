@@ -18,6 +18,7 @@ public class fuhuoView : MonoBehaviour
     {
         replay.onClick.AddListener(replay_);
         die.onClick.AddListener(die_);
+        shiping.onClick.AddListener(shipinfuhuo);
     }
 
 
