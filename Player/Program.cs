@@ -38,7 +38,7 @@ public static class Commands
         return true;
     }
 
-    /// <summary>Touches and releases the on-screen object of that name; false when there is none.</summary>
+    /// <summary>Touches and releases the on-screen object of that name, then lets one frame pass; false when there is none.</summary>
     public static bool Tap(string name)
     {
         var target = OnScreen().FirstOrDefault(go => go.name == name);
@@ -49,6 +49,7 @@ public static class Commands
         }
         Frame(true, false, false, target);
         Frame(false, true, false, target);
+        Frame(false, false, false, null);
         return true;
     }
 

@@ -45,6 +45,7 @@ namespace UnityEngine
         /// </summary>
         public static void Step()
         {
+            frame++;
             for (int i = 0; i < behaviours.Count; i++)
             {
                 var b = behaviours[i];
@@ -72,7 +73,6 @@ namespace UnityEngine
                 if (obj is GameObject go) DestroyTree(go, true);
                 else if (obj is Component c && !c.destroyed && !(c is Transform)) DestroyComponent(c);
             }
-            frame++;
         }
 
         static void DestroyTree(GameObject go, bool detach)
