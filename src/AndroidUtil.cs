@@ -198,6 +198,7 @@ internal class AndroidUtil : MonoBehaviour
                 if (isshow == 0)
                 {
                     showRateCount++;
+                    PlayerPrefs.SetInt("showRateCount", showRateCount);
                     // After five eligible showings isShow is set, so the prompt never appears
                     // again.
                     if (showRateCount > 5)
@@ -209,8 +210,9 @@ internal class AndroidUtil : MonoBehaviour
                     {
                         isShowRate = true;
                         comment.gameObject.SetActive(true);
-                        // Listeners are added each time the prompt opens, so repeated showings
-                        // stack extra handlers on the same buttons.
+                        // Earlier showings' listeners are removed, so one tap acts once.
+                        comment.Find("Comment/Yes").GetComponent<Button>().onClick.RemoveAllListeners();
+                        comment.Find("Comment/No").GetComponent<Button>().onClick.RemoveAllListeners();
                         comment.Find("Comment/Yes").GetComponent<Button>().onClick.AddListener(() =>
                         {
                             callAndroid(ACTION_RATE);

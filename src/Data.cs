@@ -78,12 +78,10 @@ class Data
             this.Maxlevel = 1;
         }
         this.Maxlevel = PlayerPrefs.GetInt("Maxlevel");
-        if (PlayerPrefs.GetInt("skin") == 0) {
-            PlayerPrefs.SetInt("skin", 1);
+        if (PlayerPrefs.GetInt("skinnum") == 0) {
+            PlayerPrefs.SetInt("skinnum", 1);
             this.skinnum = 1;
         }
-        // The check above seeds "skin" but this reads "skinnum", so skinnum stays 0 until
-        // "skinnum" is written elsewhere.
         this.skinnum = PlayerPrefs.GetInt("skinnum");
         if (PlayerPrefs.GetInt("money") == 0) {
             PlayerPrefs.SetInt("money", 0);
