@@ -11,7 +11,7 @@ using Xunit;
 /// Each test gets an empty stand-in scene, the game's singletons cleared and its own PlayerPrefs
 /// file; the log is what the game writes to standard error.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter log = new StringWriter();
     protected readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid());
@@ -21,6 +21,8 @@ public abstract class GameTest
         Console.SetError(log);
         Restart();
     }
+
+    public void Dispose() => File.Delete(prefs);
 
     /// <summary>A new start of the game on the same PlayerPrefs file, before the scene is built.</summary>
     protected void Restart()

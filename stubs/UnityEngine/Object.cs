@@ -121,7 +121,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour mb && !template && Engine.roots.Contains(transform.root.gameObject))
+            if (c is MonoBehaviour mb && !template && Engine.InScene(this))
             {
                 Engine.behaviours.Add(mb);
                 Engine.Wake(this);
