@@ -59,6 +59,11 @@ public class JobTests : GameTest
         Do("wait 1");
         Assert.Contains("LoseView(Clone)", Screen);
         Assert.Equal(5, PlayerPrefs.GetInt("money"));
+
+        To.ins().Load_Level("1");
+        To.ins().OpenPanel(CD.MainView);
+        Do("tap Start", "hold 160");
+        Assert.Equal(3, Logged("PlayOneShot: die"));
     }
 
     [Fact]
@@ -90,7 +95,7 @@ public class JobTests : GameTest
     {
         PlayerPrefs.SetInt("Maxlevel", 2);
         Play("tap Start", "hold 263");
-        Assert.InRange(Game.score, 25, 26);
+        Assert.Equal(25, Game.score);
         Assert.True(Game.super);
         Assert.True(Find("hi").gameObject.activeSelf);
         Assert.Equal("bos", Find("wa").GetComponent<MeshFilter>().mesh.name);
@@ -102,6 +107,17 @@ public class JobTests : GameTest
         Assert.False(Game.super);
         Assert.Null(Find("hi"));
         Assert.Equal("normal", Find("wa").GetComponent<MeshFilter>().mesh.name);
+    }
+
+    [Fact]
+    public void ANewLevelEndsARunningBoosterForGood()
+    {
+        PlayerPrefs.SetInt("Maxlevel", 2);
+        Play("tap Start", "hold 263", "wait 30");
+        To.ins().Load_Level("1");
+        To.ins().OpenPanel(CD.MainView);
+        Do("tap Start", "hold 60", "wait 240");
+        Assert.Equal(3, Game.energy);
     }
 
     [Theory]

@@ -29,6 +29,7 @@ public class gamer : MonoBehaviour
     public static gamer ins;
     private AndroidUtil androidUtil;
     public Transform comment;//好评ocx
+    Coroutine boost;
     private void inst() {
         Data.ins().Maxlevel = PlayerPrefs.GetInt("Maxlevel", 1);
         Data.ins().skinnum = PlayerPrefs.GetInt("skinnum",1);
@@ -92,10 +93,10 @@ public class gamer : MonoBehaviour
         return ads_o_x;
     }
     void move() {//玻璃往上走
-        // Fixed 0.07 units per frame, so the climb speed follows the frame rate; camera and shape
-        // move together.
-        cemera.position += new Vector3(0, 0.07f, 0);
-        wa.transform.position += new Vector3(0, 0.07f, 0);
+        // 4.2 units a second (0.07 a frame at 60 frames a second), whatever the frame rate; camera
+        // and shape move together.
+        cemera.position += new Vector3(0, 4.2f * Time.deltaTime, 0);
+        wa.transform.position += new Vector3(0, 4.2f * Time.deltaTime, 0);
     }
     void sizechange() {
         RaycastHit hit;
@@ -105,7 +106,8 @@ public class gamer : MonoBehaviour
         {
             // Collisions and pickups count only while the screen is held outside UI and the
             // booster is off; while the booster is on, create_par is called below without the hold
-            // check.
+            // check. A danger is handled here alone, and a hit that starts the booster is not
+            // collected a second time.
             if (!To.ins().IsPointerOverGameObject(Input.mousePosition) && Input.GetMouseButton(0) && !Data.ins().super) {
                 if (hit.collider.tag == "danger")
                 {
@@ -138,6 +140,7 @@ public class gamer : MonoBehaviour
                         StartCoroutine(GameOver());
                     }
                     GameObject.Find("wa").GetComponent<Renderer>().enabled = false;
+                    return;
                 }
                 // Each pillar tag sets a fixed size and records it in wa_state (1 to 3); 4 means
                 // the released, largest size.
@@ -165,7 +168,7 @@ public class gamer : MonoBehaviour
                 }
                 create_par(hit);
             }
-            if (Data.ins().super)
+            else if (Data.ins().super)
             {
                 create_par(hit);
             }
@@ -357,9 +360,9 @@ public class gamer : MonoBehaviour
                 break;
         }
         // Only an exact value of 25 starts the booster, so energy that skips past 25 never
-        // triggers it.
-        if (Data.ins().energy == 25) {
-            StartCoroutine(booster());
+        // triggers it, and a running booster is not started again.
+        if (Data.ins().energy == 25 && !Data.ins().super) {
+            boost = StartCoroutine(booster());
         }
     }
     void routine(string name, RaycastHit other)
@@ -413,10 +416,11 @@ public class gamer : MonoBehaviour
     }
 
     /// <summary>
-    /// Cancels a booster at once; Load_Level fires it so no booster carries into a new level,
-    /// although a running booster coroutine still finishes its own wait.
+    /// Cancels a booster at once, its coroutine too; Load_Level fires it so no booster carries
+    /// into a new level.
     /// </summary>
     public void nobooster(object aa) {
+        if (boost != null) StopCoroutine(boost);
         hi.SetActive(false);
         hi.GetComponent<ParticleSystem>().Stop();
         Data.ins().energy = 0;
@@ -424,12 +428,9 @@ public class gamer : MonoBehaviour
         changenormal();
     }
 
-    /// <summary>
-    /// Only startgame is unregistered; the nobooster listener stays in the global registry after
-    /// this object is destroyed.
-    /// </summary>
     private void OnDestroy()
     {
         EventManager.getIns().removeHandler(EventConst.Game_obj_num, startgame);
+        EventManager.getIns().removeHandler(EventConst.nobooster, nobooster);
     }
 }

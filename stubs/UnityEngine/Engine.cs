@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        class Routine
+        class Routine : Coroutine
         {
             public IEnumerator body;
             public MonoBehaviour owner;
@@ -92,12 +92,15 @@ namespace UnityEngine
             if (c is MonoBehaviour b && behaviours.Remove(b) && b.awoken) Call(b, "OnDestroy");
         }
 
-        internal static void StartCoroutine(IEnumerator body, MonoBehaviour owner)
+        internal static Coroutine StartCoroutine(IEnumerator body, MonoBehaviour owner)
         {
             var r = new Routine { body = body, owner = owner };
             routines.Add(r);
             Advance(r);
+            return r;
         }
+
+        internal static void StopCoroutine(Coroutine routine) => routines.Remove((Routine)routine);
 
         /// <summary>Runs a coroutine that belongs to no object, for the DOTween replacement.</summary>
         public static void StartCoroutine(IEnumerator body) => StartCoroutine(body, null);
@@ -150,7 +153,11 @@ namespace UnityEngine
     public static class Time
     {
         public static float time => Engine.frame / 60f;
+        public static float deltaTime => 1 / 60f;
     }
+
+    /// <summary>A running coroutine, as StartCoroutine hands it out for StopCoroutine.</summary>
+    public class Coroutine { }
 
     public class WaitForSeconds
     {

@@ -176,7 +176,8 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(routine, this);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(routine, this);
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
     }
 
     public class Transform : Component
