@@ -236,6 +236,13 @@ public class JobTests : GameTest
         To.ins().OpenPanel(CD.LevelView);
         Do("tap Back");
         Assert.Contains("MainView(Clone)", Screen);
+
+        var old = To.viewdic[CD.LevelView];
+        To.ins().Load_Level("1");
+        Do(WinLevel1);
+        Assert.False(old);
+        Do("tap Home", "tap Levels");
+        Assert.Equal("star3", Find("Grid").Find("1/Image").GetComponent<Image>().sprite.name);
     }
 
     [Fact]
@@ -253,6 +260,11 @@ public class JobTests : GameTest
         Do("tap Skin3");
         Assert.Equal((50, 0), (PlayerPrefs.GetInt("money"), PlayerPrefs.GetInt("skin3")));
         Assert.Equal(0f, Find("titepanel").localPosition.x);
+
+        var shop = To.viewdic[CD.SkinView];
+        Do("back", "tap Skins");
+        Assert.False(shop);
+        Assert.Contains("Skin2 <use>", Screen);
     }
 
     [Fact]
@@ -263,6 +275,8 @@ public class JobTests : GameTest
         Do("tap Close");
         Assert.Equal(8000f, Find("titepanel").position.x);
         Assert.DoesNotContain("Tip", Screen);
+        Find("titepanel").GetComponent<tite_s>().open_();
+        Assert.Contains("Tip", Screen);
     }
 
     [Fact]

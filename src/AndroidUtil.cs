@@ -257,7 +257,7 @@ internal class AndroidUtil : MonoBehaviour
             // the two do not overlap.
             if (isShowRate)
             {
-                jo.Call("showResultAd", false, 0);
+                jo.Call("showResultAd", false, 0f);
             }
             else
             {

@@ -113,8 +113,11 @@ public class LevelView : MonoBehaviour
     {
         for (int i = 1; i <= levelcount; i++)
         {
-            // Every refresh event instantiates a full new set of buttons without removing the old
-            // ones.
+            // A refresh replaces the button that an earlier build made for this level.
+            if (center.transform.Find(i.ToString()) != null)
+            {
+                Destroy(center.transform.Find(i.ToString()).gameObject);
+            }
             GameObject go = Instantiate(Resources.Load("levelbtn") as GameObject, center.transform, center.transform);
             // Levels 1-32, 33-44 and 45 onward are placed relative to three separate anchors.
             if (i <= 32)

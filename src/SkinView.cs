@@ -272,12 +272,14 @@ public class SkinView : MonoBehaviour
         skin__();
     }
     /// <summary>
-    /// Escape calls the same path as the back button.
+    /// Escape calls the same path as the back button. The shop is destroyed, so the next opening
+    /// builds it anew.
     /// </summary>
     void back_fun()
     {
         To.ins().OpenPanel(CD.MainView);
-        Destroy(GetComponent<GameObject>());
+        Destroy(gameObject);
+        To.viewdic.Remove(CD.SkinView);
     }
     /// <summary>
     /// Price labels start with text from the scene and are cleared only for skins already owned.

@@ -72,9 +72,12 @@ class To : MonoBehaviour
     }
 
     public void clerlevelpanel() {
-        // Destroys the level panel so it is rebuilt with the updated stars the next time it is
-        // opened.
-        Destroy(GameObject.Find(CD.LevelView));
+        // Destroys the level panel, shown or hidden, so it is rebuilt with the updated stars the
+        // next time it is opened.
+        if (viewdic.ContainsKey(CD.LevelView))
+        {
+            Destroy(viewdic[CD.LevelView]);
+        }
         viewdic.Remove(CD.LevelView);
     }
     public bool IsPointerOverGameObject(Vector2 mousePosition)

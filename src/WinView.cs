@@ -47,8 +47,8 @@ public class WinView : MonoBehaviour
     }
     private void next_()
     {
-        // The last level is 60. Example: winning level 60 loads Maxlevel, goes through the main
-        // menu, and then still opens the play panel below.
+        // The last level is 60. Example: winning level 60 loads Maxlevel and goes back to the main
+        // menu.
         if (Data.ins().nowPlayLevel+1 <= 60)
         {
             To.ins().Load_Level((Data.ins().nowPlayLevel + 1).ToString());
@@ -58,6 +58,7 @@ public class WinView : MonoBehaviour
         {
             To.ins().Load_Level(Data.ins().Maxlevel.ToString());
             To.ins().OpenPanel(CD.MainView);
+            return;
         }
         To.ins().OpenPanel(CD.PlayView);
         Data.ins().StateChange(2);

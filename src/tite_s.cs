@@ -7,11 +7,11 @@ public class tite_s : MonoBehaviour
     public static tite_s inss;
     public void open_() {
         th.SetActive(true);
+        th.transform.localPosition = new Vector3(0, 0, 0);
     }
     public void clsoe_()
     {
-        // Closes by moving the panel off screen rather than deactivating it, so open_ alone does
-        // not bring it back.
+        // Closes by moving the panel off screen rather than deactivating it; open_ moves it back.
         th.transform.position = new Vector3( 8000,0, 0) ;
     }
 }
